@@ -1,0 +1,13 @@
+namespace InformacniSystemBak
+{
+    /// <summary>
+    /// Employee roles, in order of growing rights; None means no role.
+    /// </summary>
+    public enum UserRoleEnum
+    {
+        None,
+        Prodavac,
+        Manager,
+        Admin
+    }
+}

@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+namespace InformacniSystemBak.View
+{
+    public partial class PridaniZakaznika : Page
+    {
+        /// <summary>
+        /// Page for entering a new customer; its markup holds no controls yet.
+        /// </summary>
+        public PridaniZakaznika()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.Linq;
+using System.Windows;
+using System.Windows.Data;
+using System.Windows.Input;
+
+namespace InformacniSystemBak.ViewModel
+{
+    /// <summary>
+    /// View model for the employee list page: loads employees once, filters them by name and opens
+    /// the add and edit pages.
+    /// </summary>
+    public class ZamestnanciViewModel : ObchodViewModel
+    {
+        public ICollection<Zamestnanci> EmployeeCollection { get; private set; }
+        private Zamestnanci _selectedEmployee;
+        /// <summary>
+        /// Static, so only the first instance loads and builds EmployeeCollectionView; later
+        /// instances keep it null.
+        /// </summary>
+        private static bool _created = false;
+
+        public ListCollectionView EmployeeCollectionView { get; set; }
+        public ICommand AddCommand { get; set; }
+        public ICommand DeleteCommand { get; set; }
+        public ICommand EditCommand { get; set; }
+
+        private string _searchExpression;
+
+        public ZamestnanciViewModel():base()
+        {
+
+            LoadData();
+            AddCommand = new RelayCommand(Add);
+            DeleteCommand = new RelayCommand(Delete);
+            EditCommand = new RelayCommand(Edit);
+        }
+
+        private void Edit(object obj)
+        {
+            View.NovyZamestnanec novyZakaznik = new View.NovyZamestnanec()
+            {
+                DataContext = new NovyZamestnanecViewModel(SelectedEmployee)
+            };
+
+            Navigator navigator = Navigator.Instance;
+            navigator.Navigate(this, novyZakaznik);
+        }
+
+        private void Delete(object obj)
+        {
+            try
+            {
+
+                // Removing from Local marks the employee deleted; SaveChanges writes it. Errors
+                // are only shown in a message box.
+                Data.Zamestnanci.Local.Remove(_selectedEmployee);
+                Data.SaveChanges();
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.Message);
+            }
+        }
+
+        private void LoadData()
+        {
+            if (!_created)
+            {
+                Data.Zamestnanci.Load();
+                EmployeeCollection = Data.Zamestnanci.Local;
+                EmployeeCollectionView = (ListCollectionView)CollectionViewSource.GetDefaultView(EmployeeCollection);
+                _created = true;
+            }
+
+        }
+
+        private void Add(object obj)
+        {
+            View.NovyZamestnanec novyZakaznik = new View.NovyZamestnanec();
+            Navigator navigator = Navigator.Instance;
+            navigator.Navigate(this, novyZakaznik);
+        }
+
+
+
+        public bool IsSelected => SelectedEmployee != null;
+
+        public Zamestnanci SelectedEmployee
+        {
+            get { return _selectedEmployee; }
+            set
+            {
+                _selectedEmployee = value;
+                // IsSelected depends on the selection, so its binding is refreshed here.
+                OnPropertyChanged("IsSelected");
+            }
+        }
+
+        public string SearchExpression
+        {
+            get => _searchExpression;
+            set
+            {
+                _searchExpression = value;
+                Search();
+            }
+        }
+
+        private void Search()
+        {
+      
+                if(!String.IsNullOrEmpty(_searchExpression))
+                {
+
+                    EmployeeCollectionView.Filter = o =>
+                    {
+                        Zamestnanci z = o as Zamestnanci;
+
+                    // Matches name or surname by case-insensitive substring, reading the current
+                    // _searchExpression each time it runs.
+                    return z.jmeno.ToLower().Contains(_searchExpression.ToLower())
+                           || z.prijmeni.ToLower().Contains(_searchExpression.ToLower());
+
+
+
+                };
+                    OnPropertyChanged("EmployeeCollection");
+                }
+                else
+                {
+                    // Clearing the search only refreshes; the previous filter stays in place.
+                    EmployeeCollectionView.Refresh();
+                    OnPropertyChanged("EmployeeCollection");
+                }
+            
+        }
+
+    }
+}
