@@ -171,6 +171,15 @@ namespace InformacniSystemBak.Annotations
   }
 
   /// <summary>
+  /// Marks the method that raises PropertyChanged for the property named by its argument.
+  /// </summary>
+  [AttributeUsage(AttributeTargets.Method)]
+  [System.Diagnostics.Conditional("JETBRAINS_ANNOTATIONS")]
+  public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute
+  {
+  }
+
+  /// <summary>
   /// Applies to every kind of target, unlike the attributes above, which each limit their targets.
   /// </summary>
   [AttributeUsage(AttributeTargets.All)]

@@ -1,4 +1,3 @@
-using InformacniSystemBak.Language;
 using InformacniSystemBak.Services;
 using System.Windows;
 using System.Windows.Controls;

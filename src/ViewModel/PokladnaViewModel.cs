@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using InformacniSystemBak.View;
-using InformacniSystemBak.View.PridatZbozi;
 
 namespace InformacniSystemBak.ViewModel
 {

@@ -9,8 +9,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using InformacniSystemBak.View;
-using InformacniSystemBak.View.PridatZbozi;
-using InformacniSystemBak.View.PridatZbozi.InformacniSystemBak.View;
+using InformacniSystemBak.Services;
 using Microsoft.Win32;
 
 namespace InformacniSystemBak.ViewModel
