@@ -1,4 +1,5 @@
 using InformacniSystemBak.Services;
+using InformacniSystemBak.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -22,6 +23,14 @@ namespace InformacniSystemBak
         private void btnZavrit_Click(object sender, RoutedEventArgs e)
         {
             this.Close();
+        }
+
+        /// <summary>
+        /// A PasswordBox can't be bound, so its password is handed to the login by hand.
+        /// </summary>
+        private void PasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ((LoginViewModel)DataContext).Heslo = ((PasswordBox)sender).Password;
         }
 
         private void hlavicka_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

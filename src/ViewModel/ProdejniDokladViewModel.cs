@@ -32,6 +32,8 @@ namespace InformacniSystemBak.ViewModel
 
         public decimal CenaDphStandart { get; set; }
 
+        public decimal CenaDphSnizena { get; set; }
+
         public ProdejniDokladViewModel(ProdejniDoklad doklad)
         {
             PolozkyCollection = doklad.Zbozi;
@@ -50,6 +52,13 @@ namespace InformacniSystemBak.ViewModel
             ZakladDphSnizena = PolozkyCollection
                 .Where(zbozi => zbozi.Zbozi.SazbyDPH.Nazev == "Snížená")
                 .Sum(zbozi => zbozi.cenaKs*zbozi.mnozstvi);
+            // The VAT of each rate is counted from its lines, dph being the multiplier.
+            CenaDphStandart = PolozkyCollection
+                .Where(zbozi => zbozi.Zbozi.SazbyDPH.Nazev == "Standartní")
+                .Sum(zbozi => zbozi.cenaKs*zbozi.mnozstvi*(zbozi.dph - 1));
+            CenaDphSnizena = PolozkyCollection
+                .Where(zbozi => zbozi.Zbozi.SazbyDPH.Nazev == "Snížená")
+                .Sum(zbozi => zbozi.cenaKs*zbozi.mnozstvi*(zbozi.dph - 1));
             CelkovaCenaBezDph = ZakladDphStandart + ZakladDphSnizena;
             // CenaDph is the total minus the bases. The total was rounded, so this amount also
             // absorbs the rounding difference; e.g. a total of 121 with a base of 100.40 gives
