@@ -14,10 +14,6 @@ namespace InformacniSystemBak
             InitializeComponent();
             // The first tab is selected at start, so navigation begins in its frame.
             Navigator.NavigationService = obsahObjednavky.NavigationService;
-
-            // Makes bindings format dates and numbers by the system culture instead of the WPF
-            // default en-US; it must run before any element is created or it throws.
-            FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement), new FrameworkPropertyMetadata(System.Windows.Markup.XmlLanguage.GetLanguage(System.Globalization.CultureInfo.CurrentCulture.IetfLanguageTag)));
         }
 
         private void btnZavrit_Click(object sender, RoutedEventArgs e)

@@ -106,7 +106,7 @@ namespace InformacniSystemBak.ViewModel
         public decimal CenaBezDph
         {
             get { return _cenaBezDph; }
-            private set { _cenaBezDph = value; }
+            set { _cenaBezDph = value; }
         }
         /// <summary>
         /// Plátne od.
@@ -114,7 +114,7 @@ namespace InformacniSystemBak.ViewModel
         public DateTime PlatnaOd
         {
             get { return _platnaOd; }
-            private set { _platnaOd = value; }
+            set { _platnaOd = value; }
         }
         /// <summary>
         /// Platne do.
@@ -197,8 +197,8 @@ namespace InformacniSystemBak.ViewModel
         private void LoadData()
         {
             // Runs after the edit constructor copied the stored start date, so in both modes a new
-            // price period starts at the moment the window opened.
-            PlatnaOd = DateTime.Now;
+            // price period starts today unless the form sets another day.
+            PlatnaOd = DateTime.Today;
 
             SaveCommand = new RelayCommand(SaveState);
             LoadImageCommand = new RelayCommand(LoadImage);
@@ -379,9 +379,8 @@ namespace InformacniSystemBak.ViewModel
                         break;
 
                     case nameof(PlatnaOd):
-                        // The date is compared with the current time at validation, not with the
-                        // time the window opened.
-                        if (PlatnaOd < DateTime.Now)
+                        // A price may hold from today on; a past day is refused.
+                        if (PlatnaOd < DateTime.Today)
                             result = "Datum platnosti ceny musí být větší";
                         break;
                 }

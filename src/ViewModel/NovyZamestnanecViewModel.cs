@@ -30,8 +30,8 @@ namespace InformacniSystemBak.ViewModel
             _status = StatusEmployeeView.New;
         }
         /// <summary>
-        /// The stored password value is copied into the form, so saving without retyping it hashes
-        /// that stored value again.
+        /// The stored hash is copied into the form; saving keeps it while the form leaves it
+        /// unchanged.
         /// </summary>
         public NovyZamestnanecViewModel(Zamestnanci z)
         {
@@ -132,9 +132,8 @@ namespace InformacniSystemBak.ViewModel
                         z.jmeno = Jmeno;
                         z.prijmeni = Prijmeni;
                         z.login = Login;
-                        // Every edit hashes whatever Heslo holds, whether or not the user changed
-                        // it.
-                        z.heslo = HashPassword.VytvorHash(Heslo);
+                        // A password left as loaded keeps its stored hash; a new one is hashed.
+                        z.heslo = Heslo == z.heslo ? z.heslo : HashPassword.VytvorHash(Heslo);
                         z.Role = Role;
                     }
 

@@ -94,7 +94,7 @@ namespace InformacniSystemBak.ViewModel
                 };
                 ProdejniDoklady prodejniDoklad   = new ProdejniDoklady
                 {
-                    ZboziNaDokladu = NakupniSeznamCollection,
+                    ZboziNaDokladu = NakupniSeznamCollection.ToList(),
                     datum_cas = DateTime.Now,
                     Zamestnanci = Prihlaseny.PrihlasenyZamestnanec,
                     
@@ -114,8 +114,8 @@ namespace InformacniSystemBak.ViewModel
                     // share the same context.
                     ObchodViewModel.Data.SaveChanges();
                     PocetKusu = 1;
-                    // The cart is cleared after the save. The receipt was built from this same
-                    // collection, so clearing it first would save a receipt with no items.
+                    // The saved receipt keeps its own copy of the lines, so the cart can be
+                    // cleared for the next sale.
                     NakupniSeznamCollection.Clear();
                     Zaplaceno = 0;
                     CelkovaCena = 0;

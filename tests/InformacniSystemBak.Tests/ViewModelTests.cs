@@ -40,6 +40,8 @@ namespace InformacniSystemBak.Tests
             Assert.Equal(100, doklad.ZakladDphStandart);
             Assert.Equal(100, doklad.ZakladDphSnizena);
             Assert.Equal(36, doklad.CenaDph);
+            Assert.Equal(21, doklad.CenaDphStandart);
+            Assert.Equal(15, doklad.CenaDphSnizena);
             Assert.Equal(64, doklad.Vraceno);
             Assert.Equal(1, doklad.Dodavatel.id_firmy);
         }
@@ -63,6 +65,21 @@ namespace InformacniSystemBak.Tests
             Assert.Equal(1, statistika.PocetPrijatych);
             Assert.Equal(33, statistika.ProcentVyrizenych);
             Assert.Equal(36.3m, statistika.CelkovaCenaObjednavek);
+        }
+
+        [Fact]
+        public void GoodsFormTakesPriceFromTodayAndRefusesPastDay()
+        {
+            var formular = new NoveZboziViewModel { Nazev = "Chléb", Kategorie = new Kategorie(), SazbaDph = new SazbyDPH(), CenaBezDph = 25 };
+            // Asks for each field's error when it changes, as the form's bindings do.
+            formular.PropertyChanged += (sender, e) => { var chyba = formular[e.PropertyName]; };
+            Assert.True(formular.IsValid());
+
+            formular.PlatnaOd = DateTime.Today.AddDays(-1);
+            formular.CenaBezDph = 0.5m;
+            Assert.False(formular.IsValid());
+            Assert.Equal("Datum platnosti ceny musí být větší", formular.Errors["PlatnaOd"]);
+            Assert.Equal("Cena musí být větší než 0", formular.Errors["CenaBezDph"]);
         }
 
         [Fact]
