@@ -7,7 +7,7 @@ namespace InformacniSystemBak.View
     public partial class PridaniZakaznika : Page
     {
         /// <summary>
-        /// Page for entering a new customer; its markup holds no controls yet.
+        /// Page for entering a new customer or editing a stored one.
         /// </summary>
         public PridaniZakaznika()
         {

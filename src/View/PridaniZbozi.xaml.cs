@@ -7,7 +7,7 @@ namespace InformacniSystemBak.View
     public partial class PridaniZbozi : Page
     {
         /// <summary>
-        /// Page for entering new goods; its markup holds no controls yet.
+        /// Page for entering new goods or editing stored ones.
         /// </summary>
         public PridaniZbozi()
         {

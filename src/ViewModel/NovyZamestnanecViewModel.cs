@@ -41,6 +41,7 @@ namespace InformacniSystemBak.ViewModel
             Prijmeni = z.prijmeni;
             Heslo = z.heslo;
             Login = z.login;
+            Role = z.Role;
             _status = StatusEmployeeView.Edit;
         }
         private string _jmeno;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using InformacniSystemBak.ViewModel;
 using Xunit;
 
@@ -117,6 +118,12 @@ namespace InformacniSystemBak.Tests
             Assert.Null(zamestnanec["Login"]);
             Assert.Equal("Role musí být vyplněna", zamestnanec["Role"]);
             Assert.Contains(zamestnanec.RoleCollection, r => r.nazev == UzivatelskeRole.Prodavac);
+
+            using (var data = new ObchodModel())
+            {
+                var upravovany = new NovyZamestnanecViewModel(data.Zamestnanci.First(z => z.login == "admin"));
+                Assert.Null(upravovany["Role"]);
+            }
         }
     }
 }
