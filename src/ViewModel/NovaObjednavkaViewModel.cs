@@ -14,7 +14,8 @@ namespace InformacniSystemBak.ViewModel
 {
     /// <summary>
     /// Screen logic for a new or edited order. Validation messages appear only while IsValid runs,
-    /// and stock changes are made on the tracked Zbozi entities before any save.
+    /// and stock changes are made on the tracked Zbozi entities before any save; removing lines
+    /// or leaving without a save gives them back.
     /// </summary>
     public class NovaObjednavkaViewModel:ObchodViewModel,IDataErrorInfo
     {
@@ -137,6 +138,15 @@ namespace InformacniSystemBak.ViewModel
         /// <param name="o"></param>
         private void Zpet(object o)
         {
+            // Leaving without a save puts the stock back as the stored order has it: the pieces of
+            // the lines shown return, and those of the stored lines, reloaded, are taken again.
+            VymazVse(o);
+            if (_predanaObjednavka != null)
+                foreach (var polozka in _predanaObjednavka.ObjednaneZbozi)
+                {
+                    Data.Entry(polozka).Reload();
+                    ZmenSklad(polozka.Zbozi, -polozka.mnozstvi);
+                }
             Navigator nav = Navigator.Instance;
             nav.GoBack(new PrehledObjednavek());
         }
@@ -147,6 +157,9 @@ namespace InformacniSystemBak.ViewModel
         /// <param name="obj"></param>
         private void Vymaz(object obj)
         {
+            // The removed line's pieces go back to stock.
+            if (VybranaPolozkaObjednanehoZbozi != null)
+                ZmenSklad(VybranaPolozkaObjednanehoZbozi.Zbozi, VybranaPolozkaObjednanehoZbozi.mnozstvi);
             KolekcePolozkyObjednavky.Remove(VybranaPolozkaObjednanehoZbozi);
             SpocitejCenuObjednavky();
             OnPropertyChanged("KolekcePolozkyObjednavky");
@@ -157,6 +170,8 @@ namespace InformacniSystemBak.ViewModel
         /// <param name="obj"></param>
         private void VymazVse(object obj)
         {
+            foreach (var polozka in KolekcePolozkyObjednavky)
+                ZmenSklad(polozka.Zbozi, polozka.mnozstvi);
             KolekcePolozkyObjednavky.Clear();
             CelkovaCena = 0;
             OnPropertyChanged("CelkovaCena");
@@ -287,6 +302,7 @@ namespace InformacniSystemBak.ViewModel
                     // The quantity is reset to 1 only when a new line is created, not when an
                     // existing line is merged.
                     PocetKusu = 1;
+                    OnPropertyChanged("PocetKusu");
                     OnPropertyChanged("CelkovaCena");
                 }
             }

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Data.Entity.Validation;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
@@ -85,17 +84,19 @@ namespace InformacniSystemBak.ViewModel
         {
             if (_status == StatusCustomerView.New)
             {
+                Zakaznici novyZakaznik = new Zakaznici { jmeno = Jmeno, prijmeni = Prijmeni, email = Email, telefon = Telefon };
                 try
                 {
-                    // Only entity validation errors are caught in this branch; any other exception
-                    // from saving leaves the method.
-                    Data.Zakaznici.Local.Add(new Zakaznici { jmeno = Jmeno, prijmeni = Prijmeni, email = Email, telefon = Telefon });
+                    Data.Zakaznici.Local.Add(novyZakaznik);
                     Data.SaveChanges();
                     Navigator navigator = Navigator.Instance;
                     navigator.GoBack(new PrehledZakazniku());
                 }
-                catch (DbEntityValidationException e)
+                catch (Exception e)
                 {
+                    // The refused customer leaves the shared context, so a corrected save adds it
+                    // once and other saves do not meet it.
+                    Data.Zakaznici.Local.Remove(novyZakaznik);
                     MessageBox.Show(e.Message);
                 }
             }

@@ -108,16 +108,21 @@ namespace InformacniSystemBak.ViewModel
         {
             if (_status == StatusEmployeeView.New)
             {
+                Zamestnanci novyZamestnanec = null;
                 try
                 {
                     // The password is hashed before the new account is stored.
-                    Data.Zamestnanci.Local.Add(new Zamestnanci { jmeno = Jmeno, prijmeni = Prijmeni, login = Login, heslo = HashPassword.VytvorHash(Heslo), Role = Role });
+                    novyZamestnanec = new Zamestnanci { jmeno = Jmeno, prijmeni = Prijmeni, login = Login, heslo = HashPassword.VytvorHash(Heslo), Role = Role };
+                    Data.Zamestnanci.Local.Add(novyZamestnanec);
                     Data.SaveChanges();
                     Navigator navigator = Navigator.Instance;
                     navigator.GoBack(new ZamestnanciView());
                 }
                 catch (Exception e)
                 {
+                    // The refused account leaves the shared context, so a corrected save adds it
+                    // once and other saves do not meet it.
+                    Data.Zamestnanci.Local.Remove(novyZamestnanec);
                     MessageBox.Show(e.Message);
                 }
             }
@@ -145,6 +150,10 @@ namespace InformacniSystemBak.ViewModel
                 }
                 catch (Exception e)
                 {
+                    // The refused changes are taken back from the stored row, so later saves do
+                    // not meet them again; the form keeps what was entered.
+                    foreach (var zaznam in Data.ChangeTracker.Entries<Zamestnanci>().Where(z => z.State == EntityState.Modified).ToList())
+                        zaznam.Reload();
                     MessageBox.Show(e.Message);
                 }
 

@@ -50,6 +50,15 @@ namespace InformacniSystemBak.ViewModel
             }
         }
 
+        /// <summary>
+        /// Changes the goods' stock by the given pieces (negative to take) and shows the new count.
+        /// </summary>
+        protected static void ZmenSklad(Zbozi zbozi, int kusu)
+        {
+            zbozi.ks += kusu;
+            zbozi.OnPropertyChanged("ks");
+        }
+
         protected virtual void Refresh()
         {
             NotifyPropertyChangedAll(this);

@@ -128,6 +128,10 @@ namespace InformacniSystemBak.ViewModel
                     }
                     catch (DbUpdateException e)
                     {
+                        // A refused delete is taken back with the lines and history it took, so
+                        // the order returns to the list and later saves do not meet it again.
+                        foreach (var zaznam in Data.ChangeTracker.Entries().Where(z => z.State == EntityState.Deleted).ToList())
+                            zaznam.State = EntityState.Unchanged;
                         // The database message is read two inner exceptions deep.
                         MessageBox.Show(e.InnerException.InnerException.Message);
                     }
@@ -185,12 +189,7 @@ namespace InformacniSystemBak.ViewModel
             set
             {
                 _selectedOrder = value;
-                // Clearing the selection does not raise the change, so bindings on JeVybrana can
-                // keep showing true.
-                if (_selectedOrder != null)
-                {
-                    OnPropertyChanged(nameof(JeVybrana));
-                }
+                OnPropertyChanged(nameof(JeVybrana));
             }
         }
 
@@ -318,9 +317,8 @@ namespace InformacniSystemBak.ViewModel
             }
             else
             {
-                // Clearing the search only refreshes; the search filter stays on the view until a
-                // state or date property is set again.
-                OrdersCollectionView.Refresh();
+                // Clearing the search brings back the state and date filter.
+                FiltrovaniDleStavuData();
                 OnPropertyChanged(nameof(OrdersCollection));
             }
             
@@ -328,8 +326,8 @@ namespace InformacniSystemBak.ViewModel
 
 
         /// <summary>
-        /// Static, so loading happens only for the first instance; later instances leave
-        /// OrdersCollection and OrdersCollectionView null.
+        /// Static, so loading and sorting happen only for the first instance; every instance shows
+        /// the tracked orders.
         /// </summary>
         private static bool _created = false;
         /// <summary>
@@ -340,14 +338,14 @@ namespace InformacniSystemBak.ViewModel
         {
             try
             {
+                OrdersCollection = Data.Objednavky.Local;
+                // The default view of the local collection is the one shared with its
+                // bindings, so its filter and sorting affect every control bound to it.
+                OrdersCollectionView = (ListCollectionView)CollectionViewSource.GetDefaultView(OrdersCollection);
                 if (!_created)
                 {
                     Data.Objednavky.Load();
-                    OrdersCollection = Data.Objednavky.Local;
                     OnPropertyChanged(nameof(OrdersCollection));
-                    // The default view of the local collection is the one shared with its
-                    // bindings, so its filter and sorting affect every control bound to it.
-                    OrdersCollectionView = (ListCollectionView)CollectionViewSource.GetDefaultView(OrdersCollection);
                     // Newest orders come first.
                     OrdersCollectionView.SortDescriptions.Add(new SortDescription(nameof(Objednavky.datumObjednani), ListSortDirection.Descending));
                     _created = true;

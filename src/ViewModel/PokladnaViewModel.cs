@@ -70,6 +70,8 @@ namespace InformacniSystemBak.ViewModel
 
         private void Zpet(object o)
         {
+            // The cart left behind gives its pieces back to stock.
+            VymazVse(o);
             Navigator navigator = Navigator.Instance;
             navigator.GoBack(new PrehledObjednavek());
             
@@ -106,9 +108,7 @@ namespace InformacniSystemBak.ViewModel
                     // ReSharper disable once RedundantNameQualifier
                     ObchodViewModel.Data.ProdejniDoklady.Load(); 
                     ObchodViewModel.Data.ProdejniDoklady.Local.Add(prodejniDoklad);
-                    // The receipt dialog is modal, so nothing is saved until it is closed. The new
-                    // receipt is already in the context, so an exception here leaves it there
-                    // unsaved.
+                    // The receipt dialog is modal, so nothing is saved until it is closed.
                     window.ShowDialog();
                     // Saving the receipt also saves the reduced stock counts, because the goods
                     // share the same context.
@@ -124,6 +124,9 @@ namespace InformacniSystemBak.ViewModel
                 }
                 catch (Exception e)
                 {
+                    // The unsaved receipt, with its lines, leaves the context, so a later sale
+                    // does not save it as well; the cart stays for another try.
+                    ObchodViewModel.Data.ProdejniDoklady.Local.Remove(prodejniDoklad);
                     MessageBox.Show(e.Message);
                 }
                 
@@ -138,6 +141,9 @@ namespace InformacniSystemBak.ViewModel
 
         private void Vymaz(object obj)
         {
+            // The removed line's pieces go back to stock.
+            if (VybranaPolozkaObjednanehoZbozi != null)
+                ZmenSklad(VybranaPolozkaObjednanehoZbozi.Zbozi, VybranaPolozkaObjednanehoZbozi.mnozstvi);
             NakupniSeznamCollection.Remove(VybranaPolozkaObjednanehoZbozi);
             SpocitejCenuObjednavky();
             OnPropertyChanged("NakupniSeznamCollection");
@@ -145,17 +151,19 @@ namespace InformacniSystemBak.ViewModel
 
         private void VypocitejVratit()
         {
-            // Vratit is worked out again only when Zaplaceno is set, so a total that changes later
-            // leaves it stale until the next payment entry.
+            // Worked out again when Zaplaceno is set and whenever the total changes.
             Vratit = Zaplaceno - CelkovaCena;
             OnPropertyChanged("Vratit");
         }
 
         private void VymazVse(object obj)
         {
+            foreach (var polozka in NakupniSeznamCollection)
+                ZmenSklad(polozka.Zbozi, polozka.mnozstvi);
             NakupniSeznamCollection.Clear();
             CelkovaCena = 0;
             OnPropertyChanged("CelkovaCena");
+            VypocitejVratit();
         }
 
         private void PridejDoNakupu(object obj)
@@ -172,7 +180,7 @@ namespace InformacniSystemBak.ViewModel
                 };
                 // Stock is reduced in the loaded entity as soon as an item is added to the cart,
                 // so the check above counts what is already in the cart. Removing or clearing cart
-                // items does not put the stock back.
+                // items puts the stock back.
                 VybraneZbozi.ks -= PocetKusu;
                 VybraneZbozi.OnPropertyChanged("ks");
 
@@ -195,6 +203,7 @@ namespace InformacniSystemBak.ViewModel
                     // PocetKusu is reset only when a new line is added. After a merge it keeps the
                     // last quantity entered.
                     PocetKusu = 1;
+                    OnPropertyChanged("PocetKusu");
                 }
             }
             else
@@ -232,6 +241,7 @@ namespace InformacniSystemBak.ViewModel
             CelkovaCena =
                 Math.Round(NakupniSeznamCollection.Sum(zbozi => zbozi.cenaKs *zbozi.mnozstvi * zbozi.dph));
             OnPropertyChanged("CelkovaCena");
+            VypocitejVratit();
         }
 
         public string HledanyVyrazZbozi

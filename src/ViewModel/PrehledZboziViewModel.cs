@@ -115,20 +115,18 @@ namespace InformacniSystemBak.ViewModel
 
         private void NactiData()
         {
-            // This copy is used only when the static setup has already run.
-            ItemsCollection = new ObservableCollection<Zbozi>(Data.Zbozi); 
+            // Every instance shows the tracked goods through their shared default view.
+            ItemsCollection = Data.Zbozi.Local;
+            ItemsCollectionView = (ListCollectionView) CollectionViewSource.GetDefaultView(ItemsCollection);
 
             try
             {
-                // _created is static, so the view and its filter are set up only for the first
-                // instance. Later instances keep only the plain ObservableCollection assigned
-                // above, and ItemsCollectionView stays null for them.
+                // _created is static, so the goods are loaded and the view's filter is set only
+                // for the first instance.
                 if (!_created)
                 {
                     Data.Zbozi.Load();
-                    ItemsCollection = Data.Zbozi.Local;
                     OnPropertyChanged("ItemsCollection");
-                    ItemsCollectionView = (ListCollectionView) CollectionViewSource.GetDefaultView(ItemsCollection);
                     ItemsCollectionView.Filter += o =>
                     {
                         var zbozi = o as Zbozi;

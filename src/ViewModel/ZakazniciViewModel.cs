@@ -58,27 +58,32 @@ namespace InformacniSystemBak.ViewModel
             {
                 
                 // Removing from Local marks the entity deleted in the context; SaveChanges then
-                // writes the delete. A failure is only shown as a message.
+                // writes the delete.
                 Data.Zakaznici.Local.Remove(_selectedCustomer);
                 Data.SaveChanges();
             }
             catch (Exception e)
             {
+                // A refused delete is taken back: the customer returns to the list and the loaded
+                // orders that lost it get it back, so later saves do not meet the delete again.
+                foreach (var zaznam in Data.ChangeTracker.Entries<Zakaznici>().Where(z => z.State == EntityState.Deleted).ToList())
+                    zaznam.State = EntityState.Unchanged;
+                foreach (var zaznam in Data.ChangeTracker.Entries<Objednavky>().Where(z => z.State == EntityState.Modified).ToList())
+                    zaznam.Reload();
                 MessageBox.Show(e.Message);
             }
         }
 
         private void LoadData()
         {
-            // Later instances skip the load and keep CustomersCollectionView null, so searching
-            // from them would throw.
+            // Later instances skip the load, but every instance shows the tracked customers.
+            CustomerCollection = Data.Zakaznici.Local;
+            // The default view is shared by every binding to the same Local collection, so the
+            // filter set here shows wherever that collection is bound.
+            CustomersCollectionView = (ListCollectionView)CollectionViewSource.GetDefaultView(CustomerCollection);
             if (!_vytvoreno)
             {
                 Data.Zakaznici.Load();
-                CustomerCollection = Data.Zakaznici.Local;
-                // The default view is shared by every binding to the same Local collection, so the
-                // filter set here shows wherever that collection is bound.
-                CustomersCollectionView = (ListCollectionView)CollectionViewSource.GetDefaultView(CustomerCollection);
                 _vytvoreno = true;
             }
 
@@ -159,9 +164,8 @@ namespace InformacniSystemBak.ViewModel
                 }
                 else
                 {
-                    // An empty search keeps the last filter and only refreshes the view; it does
-                    // not remove the filter.
-                    CustomersCollectionView.Refresh();
+                    // An empty search removes the filter.
+                    CustomersCollectionView.Filter = null;
                     OnPropertyChanged("CustomerCollection");
                 }
             

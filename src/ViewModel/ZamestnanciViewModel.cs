@@ -17,8 +17,7 @@ namespace InformacniSystemBak.ViewModel
         public ICollection<Zamestnanci> EmployeeCollection { get; private set; }
         private Zamestnanci _selectedEmployee;
         /// <summary>
-        /// Static, so only the first instance loads and builds EmployeeCollectionView; later
-        /// instances keep it null.
+        /// Static, so only the first instance loads the employees; every instance shows them.
         /// </summary>
         private static bool _created = false;
 
@@ -54,24 +53,29 @@ namespace InformacniSystemBak.ViewModel
             try
             {
 
-                // Removing from Local marks the employee deleted; SaveChanges writes it. Errors
-                // are only shown in a message box.
+                // Removing from Local marks the employee deleted; SaveChanges writes it.
                 Data.Zamestnanci.Local.Remove(_selectedEmployee);
                 Data.SaveChanges();
             }
             catch (Exception e)
             {
+                // A refused delete is taken back: the employee returns to the list and the loaded
+                // receipts that lost it get it back, so later saves do not meet the delete again.
+                foreach (var zaznam in Data.ChangeTracker.Entries<Zamestnanci>().Where(z => z.State == EntityState.Deleted).ToList())
+                    zaznam.State = EntityState.Unchanged;
+                foreach (var zaznam in Data.ChangeTracker.Entries<ProdejniDoklady>().Where(z => z.State == EntityState.Modified).ToList())
+                    zaznam.Reload();
                 MessageBox.Show(e.Message);
             }
         }
 
         private void LoadData()
         {
+            EmployeeCollection = Data.Zamestnanci.Local;
+            EmployeeCollectionView = (ListCollectionView)CollectionViewSource.GetDefaultView(EmployeeCollection);
             if (!_created)
             {
                 Data.Zamestnanci.Load();
-                EmployeeCollection = Data.Zamestnanci.Local;
-                EmployeeCollectionView = (ListCollectionView)CollectionViewSource.GetDefaultView(EmployeeCollection);
                 _created = true;
             }
 
@@ -131,8 +135,8 @@ namespace InformacniSystemBak.ViewModel
                 }
                 else
                 {
-                    // Clearing the search only refreshes; the previous filter stays in place.
-                    EmployeeCollectionView.Refresh();
+                    // Clearing the search removes the filter.
+                    EmployeeCollectionView.Filter = null;
                     OnPropertyChanged("EmployeeCollection");
                 }
             
