@@ -27,7 +27,7 @@ namespace InformacniSystemBak.ViewModel
 
         public DateTime Datum { get; set; }
 
-        public DateTime DatumSSplatnosti { get; set; }
+        public DateTime DatumSplatnosti { get; set; }
 
         public DateTime DatumVystaveni { get; set; }
 
@@ -49,7 +49,7 @@ namespace InformacniSystemBak.ViewModel
         public FakturaViewModel(Objednavky selectedOrder)
         {
             DatumVystaveni = DateTime.Today;
-            DatumSSplatnosti = DatumVystaveni.AddDays(30);
+            DatumSplatnosti = DatumVystaveni.AddDays(30);
 
             PrintCommand = new RelayCommand(Print);
             

@@ -43,7 +43,7 @@ namespace InformacniSystemBak.ViewModel
         public ICommand PridatDoObjednavkyCommand { get; private set; }
         public ICommand SaveCommand { get; private set; }
         public ICommand VymazCommand { get; private set; }
-        public ICommand VyazVseCommand { get; private set; }
+        public ICommand VymazVseCommand { get; private set; }
         public ICommand Back { get; private set; }
         #endregion
         #region IDataErrorInfo
@@ -96,7 +96,7 @@ namespace InformacniSystemBak.ViewModel
             // the default view.
             ItemsCollectionView = (ListCollectionView)CollectionViewSource.GetDefaultView(KolekceDostupneZbozi);
             CustomerCollectionView = (ListCollectionView)CollectionViewSource.GetDefaultView(KolekceZakazniku);
-            VyazVseCommand = new RelayCommand(VymazVse);
+            VymazVseCommand = new RelayCommand(VymazVse);
             VymazCommand = new RelayCommand(Vymaz);
             PridatDoObjednavkyCommand = new RelayCommand(PridejDoObjednavky);
             SaveCommand = new RelayCommand(Ulozit);
@@ -242,13 +242,13 @@ namespace InformacniSystemBak.ViewModel
             {
                 try
                 {
-                    // If the order is not in Local, obead is null. The assignment then throws, and
+                    // If the order is not in Local, objednavka is null. The assignment then throws, and
                     // the catch block reports the error.
-                    Objednavky obead =
+                    Objednavky objednavka =
                                Data.Objednavky.Local.SingleOrDefault(
                                    objednavky => objednavky.id_objednavky == _predanaObjednavka.id_objednavky);
                     // The order's items are replaced by the collection edited on this screen.
-                    obead.ObjednaneZbozi = KolekcePolozkyObjednavky;
+                    objednavka.ObjednaneZbozi = KolekcePolozkyObjednavky;
                     Data.SaveChanges();
                     Navigator nav = Navigator.Instance;
                     nav.GoBack(new PrehledObjednavek());

@@ -18,7 +18,7 @@ namespace InformacniSystemBak.ViewModel
     public class NoveZboziViewModel : ObchodViewModel, IDataErrorInfo
     {
         #region Atributy
-        private StatusAddEdit _statu;
+        private StatusAddEdit _status;
         /// <summary>
         /// A new item starts with one piece.
         /// </summary>
@@ -165,7 +165,7 @@ namespace InformacniSystemBak.ViewModel
         /// </summary>
         public NoveZboziViewModel()
         {
-            _statu = StatusAddEdit.New;
+            _status = StatusAddEdit.New;
             LoadData();
         }
         /// <summary>
@@ -174,7 +174,7 @@ namespace InformacniSystemBak.ViewModel
         /// <param name="editItem">Zboží, pro jehož editaci se okno inicializuje.</param>
         public NoveZboziViewModel(Zbozi editItem)
         {
-            _statu = StatusAddEdit.Edit;
+            _status = StatusAddEdit.Edit;
             ItemEdit = editItem;
 
             // Values are copied into the model fields, so the entity stays unchanged until
@@ -266,7 +266,7 @@ namespace InformacniSystemBak.ViewModel
         {
             // IsValid is evaluated again in the else-if branch, so a failed check runs validation
             // twice and nothing is saved.
-            if (IsValid() && _statu == StatusAddEdit.New)
+            if (IsValid() && _status == StatusAddEdit.New)
             {
                 Zbozi newZbozi = null;
 
@@ -295,7 +295,7 @@ namespace InformacniSystemBak.ViewModel
                 var nav = Navigator.Instance;
                 nav.GoBack(new PrehledZbozi());
             }
-            else if (IsValid() && _statu == StatusAddEdit.Edit)
+            else if (IsValid() && _status == StatusAddEdit.Edit)
             {
                 // Only entities already loaded into the local context are searched; if none
                 // matches, no fields are copied and SaveChanges still runs.

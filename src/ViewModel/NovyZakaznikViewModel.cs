@@ -20,7 +20,7 @@ namespace InformacniSystemBak.ViewModel
         }
 
         StatusCustomerView _status;
-        Zakaznici _editableCustommer;
+        Zakaznici _editableCustomer;
 
 
         public NovyZakaznikViewModel()
@@ -35,7 +35,7 @@ namespace InformacniSystemBak.ViewModel
         public NovyZakaznikViewModel(Zakaznici z)
         {
             LoadData();
-            _editableCustommer = z;
+            _editableCustomer = z;
             Jmeno = z.jmeno;
             Prijmeni = z.prijmeni;
             Email = z.email;
@@ -107,7 +107,7 @@ namespace InformacniSystemBak.ViewModel
                     // Looks the customer up by id in the locally tracked set; if it is not tracked
                     // there, nothing is changed but SaveChanges still runs and the view still goes
                     // back.
-                    Zakaznici z = Data.Zakaznici.Local.SingleOrDefault(zakaznici => zakaznici.id_zakaznika == _editableCustommer.id_zakaznika);
+                    Zakaznici z = Data.Zakaznici.Local.SingleOrDefault(zakaznici => zakaznici.id_zakaznika == _editableCustomer.id_zakaznika);
                     if (z != null)
                     {
                         z.jmeno = Jmeno;

@@ -132,7 +132,7 @@ namespace InformacniSystemBak.ViewModel
                 {
                     // Finds the employee by id among tracked entities; when it is missing, the
                     // changes are skipped but saving and navigation still happen.
-                    Zamestnanci z = Data.Zamestnanci.Local.SingleOrDefault(zakaznici => zakaznici.id_zamestnance == _editableEmployee.id_zamestnance);
+                    Zamestnanci z = Data.Zamestnanci.Local.SingleOrDefault(zamestnanci => zamestnanci.id_zamestnance == _editableEmployee.id_zamestnance);
                     if (z != null)
                     {
                         z.jmeno = Jmeno;

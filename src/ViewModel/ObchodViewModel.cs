@@ -41,9 +41,9 @@ namespace InformacniSystemBak.ViewModel
         /// <summary>
         /// Raises a change for every public property of the runtime type, inherited ones included.
         /// </summary>
-        protected virtual void NotifyPropertyChangedAll(object inOjbect)
+        protected virtual void NotifyPropertyChangedAll(object inObject)
         {
-            System.Reflection.PropertyInfo[] listPropertyInfo = inOjbect.GetType().GetProperties();
+            System.Reflection.PropertyInfo[] listPropertyInfo = inObject.GetType().GetProperties();
             foreach (var prop in listPropertyInfo)
             {
                 OnPropertyChanged(prop.Name);

@@ -35,7 +35,7 @@ namespace InformacniSystemBak.ViewModel
         public ICommand DeleteCommand { get; set; }
         public ICommand DetailCommand { get; set; }
         public ICommand AddCommand { get; set; }
-        public ICommand ModifiCommand { get; set; }
+        public ICommand ModifyCommand { get; set; }
         public ICommand PrintCommand { get; set; }
 
 
@@ -56,7 +56,7 @@ namespace InformacniSystemBak.ViewModel
             DetailCommand = new RelayCommand(Detail);
             PrintCommand = new RelayCommand(Print);
             AddCommand = new RelayCommand(Pridat);
-            ModifiCommand = new RelayCommand(Upravit);
+            ModifyCommand = new RelayCommand(Upravit);
             // Setting the state through the property installs the first filter on the view.
             FiltrovaniStatusOrder = StatusOrderEnum.Vse;
             try

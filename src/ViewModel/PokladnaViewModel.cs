@@ -41,7 +41,7 @@ namespace InformacniSystemBak.ViewModel
 
         public ICommand VymazCommand { get; private set; }
 
-        public ICommand VyazVseCommand { get; private set; }
+        public ICommand VymazVseCommand { get; private set; }
 
         public ICommand Back { get; private set; }
         public ICommand DokoncitCommand { get; private set; }
@@ -61,7 +61,7 @@ namespace InformacniSystemBak.ViewModel
             PocetKusu = 1;
             ItemsCollectionView = (ListCollectionView) CollectionViewSource.GetDefaultView(KolekceDostupneZbozi);
             NakupniSeznamCollection = new ObservableCollection<ZboziNaDokladu>();
-            VyazVseCommand = new RelayCommand(VymazVse);
+            VymazVseCommand = new RelayCommand(VymazVse);
             VymazCommand = new RelayCommand(Vymaz);
             PridatDoObjednavkyCommand = new RelayCommand(PridejDoNakupu);
             DokoncitCommand = new RelayCommand(DokoncitProdej);

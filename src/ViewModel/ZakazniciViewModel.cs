@@ -103,13 +103,13 @@ namespace InformacniSystemBak.ViewModel
                 // Detail does nothing without a selection; Edit and Delete make no such check.
                 if (IsSelected)
                 {
-                    View.DetailZakaznika detailZakanika = new View.DetailZakaznika()
+                    View.DetailZakaznika detailZakaznika = new View.DetailZakaznika()
                     {
                         DataContext = new ZakaznikViewModel(_selectedCustomer)
                     };
 
                     Navigator navigator = Navigator.Instance;
-                    navigator.Navigate(this, detailZakanika);
+                    navigator.Navigate(this, detailZakaznika);
                 }
 
         }

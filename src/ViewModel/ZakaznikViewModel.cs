@@ -28,7 +28,7 @@ namespace InformacniSystemBak.ViewModel
             n.GoBack(new View.PrehledZakazniku());
         }
 
-        public int PocetStronovanychObjednavek => _zakaznik.Objednavky.Count(obj => obj.StavEnum.Equals(StatusOrderEnum.Stornovana));
+        public int PocetStornovanychObjednavek => _zakaznik.Objednavky.Count(obj => obj.StavEnum.Equals(StatusOrderEnum.Stornovana));
         public int PocetObjednavek => _zakaznik.Objednavky.Count;
         public decimal CelkovaCenaObjednavek => _zakaznik.Objednavky.Sum(obj => obj.CelkovaCena);
         public Zakaznici Zakaznik => _zakaznik;
@@ -40,7 +40,7 @@ namespace InformacniSystemBak.ViewModel
         /// Integer division truncates: 1 cancelled of 3 orders gives 33, not 33.33. With no orders
         /// the percentage is 0 rather than a divide-by-zero.
         /// </summary>
-        public int ProcentStornovanych => PocetObjednavek > 0 ? PocetStronovanychObjednavek * 100 / PocetObjednavek: 0;
+        public int ProcentStornovanych => PocetObjednavek > 0 ? PocetStornovanychObjednavek * 100 / PocetObjednavek: 0;
         public int ProcentVyrizenych => PocetObjednavek > 0 ? PocetVyrizenych * 100 / PocetObjednavek : 0;
 
     }

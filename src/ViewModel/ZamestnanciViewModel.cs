@@ -39,13 +39,13 @@ namespace InformacniSystemBak.ViewModel
 
         private void Edit(object obj)
         {
-            View.NovyZamestnanec novyZakaznik = new View.NovyZamestnanec()
+            View.NovyZamestnanec novyZamestnanec = new View.NovyZamestnanec()
             {
                 DataContext = new NovyZamestnanecViewModel(SelectedEmployee)
             };
 
             Navigator navigator = Navigator.Instance;
-            navigator.Navigate(this, novyZakaznik);
+            navigator.Navigate(this, novyZamestnanec);
         }
 
         private void Delete(object obj)
@@ -83,9 +83,9 @@ namespace InformacniSystemBak.ViewModel
 
         private void Add(object obj)
         {
-            View.NovyZamestnanec novyZakaznik = new View.NovyZamestnanec();
+            View.NovyZamestnanec novyZamestnanec = new View.NovyZamestnanec();
             Navigator navigator = Navigator.Instance;
-            navigator.Navigate(this, novyZakaznik);
+            navigator.Navigate(this, novyZamestnanec);
         }
 
 

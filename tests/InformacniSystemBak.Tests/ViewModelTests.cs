@@ -23,7 +23,7 @@ namespace InformacniSystemBak.Tests
             Assert.Equal(50, faktura.ZakladDphSnizena);
             Assert.Equal(250, faktura.CelkovaCenaBezDph);
             Assert.Equal(49.5m, faktura.CenaDph);
-            Assert.Equal(DateTime.Today.AddDays(30), faktura.DatumSSplatnosti);
+            Assert.Equal(DateTime.Today.AddDays(30), faktura.DatumSplatnosti);
             Assert.Equal(1, faktura.Dodavatel.id_firmy);
             Assert.Equal("Jan Novák", faktura.JmenoPrijmeni);
             Assert.Equal(7, faktura.Cislo);
@@ -62,7 +62,7 @@ namespace InformacniSystemBak.Tests
             }
             var statistika = new ZakaznikViewModel(zakaznik);
             Assert.Equal(3, statistika.PocetObjednavek);
-            Assert.Equal(1, statistika.PocetStronovanychObjednavek);
+            Assert.Equal(1, statistika.PocetStornovanychObjednavek);
             Assert.Equal(1, statistika.PocetPrijatych);
             Assert.Equal(33, statistika.ProcentVyrizenych);
             Assert.Equal(36.3m, statistika.CelkovaCenaObjednavek);
