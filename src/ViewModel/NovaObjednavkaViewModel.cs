@@ -201,7 +201,7 @@ namespace InformacniSystemBak.ViewModel
                             Zakaznici = new Zakaznici
                             {
                                 jmeno = Jmeno, prijmeni = Prijmeni, email = Email,
-                                telefon = Telefon == null ? (decimal?)null : Telefon.GetValueOrDefault()
+                                telefon = Telefon
                             }
                         };
                     }
